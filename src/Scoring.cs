@@ -42,13 +42,14 @@ public class Scoring : MonoBehaviour
             points += 100;
         }
 
+        // Saved on every star, so the total survives quitting in the middle of a level, and before
+        // the level check, whose popup and leaderboard read it.
+        PlayerPrefs.SetInt("totalPoints", points);
+
         LevelsManager._instance.currentStars++;
 
         LevelsManager._instance.checkStarsStatus();
 
         pointsText.text = points.ToString();
-
-        // Saved on every star, so the total survives quitting in the middle of a level.
-        PlayerPrefs.SetInt("totalPoints", points);
     }
 }
