@@ -25,7 +25,7 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    public enum KeyCode { None, Escape, Space, Return, UpArrow, DownArrow, LeftArrow, RightArrow, A, D, S, W }
+    public enum KeyCode { Escape, UpArrow, LeftArrow, RightArrow, W }
 
     // The host sets what holds for the frames to come; a button or key is down in the frame it goes
     // down and up in the frame it comes up.
@@ -225,7 +225,7 @@ namespace UnityEngine
         public static void Log(object message) => Host.Print("log: " + message);
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, WindowsPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, Android }
 
     public static class Application
     {
