@@ -293,10 +293,13 @@ namespace UnityEngine
             var cb = b.GetComponent<Collider2D>();
             if (ca == null || cb == null || !ca.enabled || !cb.enabled || !a.activeInHierarchy || !b.activeInHierarchy) return false;
             bool trigger = ca.isTrigger || cb.isTrigger;
-            foreach (var s in a.components.OfType<Behaviour>().ToArray())
-                Send(s, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? cb : new Collision2D { gameObject = b, collider = cb });
-            foreach (var s in b.components.OfType<Behaviour>().ToArray())
-                Send(s, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? ca : new Collision2D { gameObject = a, collider = ca });
+            void Tell(GameObject to, GameObject other, Collider2D collider)
+            {
+                foreach (var s in to.components.OfType<Behaviour>().ToArray())
+                    Send(s, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? collider : new Collision2D { gameObject = other, collider = collider });
+            }
+            Tell(a, b, cb);
+            Tell(b, a, ca);
             return true;
         }
 
