@@ -66,7 +66,7 @@ namespace UnityEngine
 
         float halfWidth => orthographicSize * Screen.width / Screen.height;
 
-        public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = new Vector3(position.x, position.y, transform.position.z), direction = new Vector3(0, 0, 1) };
+        public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = new Vector3(position.x, position.y, transform.position.z) };
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
@@ -83,7 +83,7 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
+        public Vector3 origin;
     }
 
     public struct RaycastHit
@@ -143,7 +143,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
     }
 
     public class AudioSource : Behaviour

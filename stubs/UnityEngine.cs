@@ -60,6 +60,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        internal Behaviour[] behaviours => components.OfType<Behaviour>().ToArray();
+
         public void SetActive(bool value)
         {
             if (value == activeSelf) return;
@@ -92,7 +94,7 @@ namespace UnityEngine
         // Calls the method on every script of the object that has it.
         public void SendMessage(string methodName)
         {
-            foreach (var b in components.OfType<Behaviour>().ToArray()) Host.Send(b, methodName);
+            foreach (var b in behaviours) Host.Send(b, methodName);
         }
 
         internal GameObject Copy(Transform parent)
@@ -240,7 +242,7 @@ namespace UnityEngine
         static IEnumerable<GameObject> Subtree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.ToArray().SelectMany(c => Subtree(c.gameObject)));
 
-        static IEnumerable<Behaviour> Behaviours() => objects.ToArray().SelectMany(o => o.components.OfType<Behaviour>().ToArray());
+        static IEnumerable<Behaviour> Behaviours() => objects.ToArray().SelectMany(o => o.behaviours);
 
         static bool Live(Behaviour b) => b.enabled && b.gameObject.inScene && !b.destroyed && b.gameObject.activeInHierarchy;
 
@@ -272,7 +274,7 @@ namespace UnityEngine
         internal static void Activate(GameObject go)
         {
             foreach (var o in Subtree(go).Where(o => o.activeInHierarchy).ToArray())
-                foreach (var b in o.components.OfType<Behaviour>().ToArray()) Wake(b);
+                foreach (var b in o.behaviours) Wake(b);
         }
 
         internal static void Step(Coroutine c)
@@ -295,8 +297,8 @@ namespace UnityEngine
             bool trigger = ca.isTrigger || cb.isTrigger;
             void Tell(GameObject to, GameObject other, Collider2D collider)
             {
-                foreach (var s in to.components.OfType<Behaviour>().ToArray())
-                    Send(s, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? collider : new Collision2D { gameObject = other, collider = collider });
+                foreach (var s in to.behaviours)
+                    Send(s, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? collider : new Collision2D { gameObject = other });
             }
             Tell(a, b, cb);
             Tell(b, a, ca);
@@ -346,7 +348,7 @@ namespace UnityEngine
         static void Kill(GameObject o)
         {
             if (o.isDestroyed) return;
-            foreach (var b in o.components.OfType<Behaviour>())
+            foreach (var b in o.behaviours)
                 if (b.awoken) Invoke(b, "OnDestroy");
             o.isDestroyed = true;
             objects.Remove(o);
