@@ -62,6 +62,7 @@ public class GoogleServices : MonoBehaviour
 	void OnDestroy ()
 	{
 		hideBannerAds ();
+		game.gameEventHandler -= onGameEvent;
 		Debug.Log ("hideAds");
 	}
 

@@ -30,15 +30,15 @@ public class pingpong : MonoBehaviour {
 				transform.position = new Vector3 (PingPongg (Time.time * HSpeedValue, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
 			else
 				transform.position = new Vector3 (PingPongg (Time.time , xValue - hight, xValue + hight), transform.position.y, transform.position.z);
-		}else if(gameObject.tag == "platformParent" || gameObject.transform.GetChild(0).tag == "bouncyPlatform")
+		}else if(gameObject.tag == "platformParent" || (transform.childCount > 0 && gameObject.transform.GetChild(0).tag == "bouncyPlatform"))
 		{
 			if(fromRight)
-				transform.position = new Vector3 (- PingPongg (Time.time * 5.0f, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
+				transform.position = new Vector3 (2 * xValue - PingPongg (Time.time * 5.0f, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
 			else
 				transform.position = new Vector3 (PingPongg (Time.time * 5.0f, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
 		}else if(gameObject.tag == "hMoving"){
 			if(fromRight)
-				transform.position = new Vector3 (- PingPongg (Time.time * HSpeedValue, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
+				transform.position = new Vector3 (2 * xValue - PingPongg (Time.time * HSpeedValue, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
 			else
 				transform.position = new Vector3 (PingPongg (Time.time * HSpeedValue, xValue - hight, xValue + hight), transform.position.y, transform.position.z);
 		}
@@ -46,7 +46,7 @@ public class pingpong : MonoBehaviour {
 			if (fromUp)
 				transform.position = new Vector3 (transform.position.x, PingPongg (Time.time * vSpeed, yValue - hight, yValue + hight), transform.position.z);
 			else
-				transform.position = new Vector3 (transform.position.x, -PingPongg (Time.time * vSpeed, yValue - hight, yValue + hight), transform.position.z);
+				transform.position = new Vector3 (transform.position.x, 2 * yValue - PingPongg (Time.time * vSpeed, yValue - hight, yValue + hight), transform.position.z);
 		}else
 			transform.position = new Vector3 (transform.position.x, PingPongg (Time.time * 0.3f, yValue - hight, yValue + hight), transform.position.z);
 	}

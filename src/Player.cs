@@ -201,7 +201,7 @@ public class Player : MonoBehaviour
                 else if(life > 2)
                 {
                     life                    = life - 1;
-                    lifeText.text           = "1";
+                    lifeText.text           = life.ToString();
                     
                     GameObject[] platforms  = GameObject.FindGameObjectsWithTag("platformParent");
                     
@@ -237,7 +237,7 @@ public class Player : MonoBehaviour
             else if(life > 2)
             {
                 life                    = life - 1;
-                lifeText.text           = "1";
+                lifeText.text           = life.ToString();
                 
                 GameObject[] platforms  = GameObject.FindGameObjectsWithTag("platformParent");
                 
@@ -577,7 +577,8 @@ public class Player : MonoBehaviour
         {
             yield return new WaitForSeconds(7f); 
 
-            transform.GetChild(0).gameObject.SetActive(false);
+            // Bounce shows no child; the magnet field stays while the magnet runs.
+            transform.GetChild(0).gameObject.SetActive(magnetPower);
 
             extraBouncePower(false);
         }

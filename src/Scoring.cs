@@ -35,7 +35,7 @@ public class Scoring : MonoBehaviour
     {
         if(pointsMultiplier)
         {
-            points += 1;
+            points += 200;
         }
         else
         {

@@ -42,6 +42,8 @@ public class navigations : MonoBehaviour {
 			}
 		}
 		else if (SceneManager.GetActiveScene ().name == "Menu") {
+			// Leaving a paused or lost game keeps time stopped, so the Menu lets it run again.
+			Time.timeScale = 1f;
 			if (openLevelsScreen) {
 				levelsBg.SetActive(true);
 				levelScreens[0].SetActive(true);
@@ -304,9 +306,9 @@ public class navigations : MonoBehaviour {
 			}
 		}
 
-		for (int i = 0; i < starsParent.Length - 1; i++) {
+		for (int i = 0; i < starsParent.Length; i++) {
 			int data = PlayerPrefs.GetInt ("Level-" + (i + 1) + "-Stars");
-			if(!locks[i].activeSelf)
+			if(PlayerPrefs.GetString(i + 1 + "-LevelCompleted") == "true")
 			{
 				starsParent [i].transform.GetChild (data - 1).gameObject.SetActive (true);
 			}

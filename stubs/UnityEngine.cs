@@ -26,8 +26,11 @@ namespace UnityEngine
             return copy;
         }
 
-        // Takes effect at the end of the frame.
-        public static void Destroy(Object obj) => Host.destroying.Add((GameObject)obj);
+        // An object goes at the end of the frame; a texture holds nothing to release here.
+        public static void Destroy(Object obj)
+        {
+            if (obj is GameObject go) Host.destroying.Add(go);
+        }
     }
 
     public sealed class GameObject : Object

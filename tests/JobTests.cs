@@ -227,6 +227,9 @@ public class JobTests : Session
         Run("wait 0.3");
         Assert.False(Active("p1/star"));
         Assert.True(Active("p2/star"));
+        Scoring._instance.pointsMultiplier = true;
+        Run("contact ball p2/star");
+        Assert.Equal("300", Text("points"));
     }
 
     [Fact]
@@ -337,6 +340,7 @@ public class JobTests : Session
         Run("click play", "click pauseButton", "click homeButton");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.False(Active("levelsBg"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -367,6 +371,11 @@ public class JobTests : Session
         var push = enemy.GetComponent<Rigidbody2D>().velocity;
         Assert.Equal((6f, 6f), (Mathf.Abs(push.x), Mathf.Abs(push.y)));
         Assert.Equal(0, enemy.GetComponent<Rigidbody2D>().gravityScale);
+        Find("p17").GetComponent<pingpong>().fromRight = true;
+        var floating = new GameObject("floating").AddComponent<pingpong>().transform;
+        Run("wait 1");
+        Assert.InRange(Find("p17").transform.position.x, 39, 41);
+        Assert.NotEqual(0, floating.position.y);
     }
 
     [Fact]
