@@ -44,6 +44,6 @@ namespace google.service.game
 
 namespace GooglePlayGames
 {
-    // Imported by share.cs only; nothing of it is used.
+    // Imported by Share.cs only; nothing of it is used.
     static class Marker { }
 }

@@ -393,6 +393,6 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.UI
 {
-    // Imported by share.cs only; nothing of it is used.
+    // Imported by Share.cs only; nothing of it is used.
     static class Marker { }
 }
