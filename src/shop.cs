@@ -136,18 +136,18 @@ public class shop : MonoBehaviour {
 	}
 
 	// deduct points from totalPoints , after buying the powerup
-	void deductPoints(int points, string power)
+	void deductPoints(int tier, string power)
 	{
 		navigations._instance.playClickSound ();
 
-		int shieldPoints = PlayerPrefs.GetInt ("remainingShieldPowerUp");
-		int magnetPoints = PlayerPrefs.GetInt ("remainingMagnetPowerUp");
-		int boostPoints = PlayerPrefs.GetInt ("remainingBoostPowerUp");
+		int remainingShield = PlayerPrefs.GetInt ("remainingShieldPowerUp");
+		int remainingMagnet = PlayerPrefs.GetInt ("remainingMagnetPowerUp");
+		int remainingBoost = PlayerPrefs.GetInt ("remainingBoostPowerUp");
 
 		// PlayerPrefs.GetInt returns 0 for a missing key, so with no saved points every purchase
 		// takes the not-enough branch.
 		int totalPoints = PlayerPrefs.GetInt ("totalPoints");
-		if (points == 1) {
+		if (tier == 1) {
 
 			// The check uses >=, so exactly 5000 points buys the pack and leaves 0.
 			if(totalPoints >= 5000)
@@ -157,15 +157,15 @@ public class shop : MonoBehaviour {
 				PlayerPrefs.SetInt("totalPoints", totalPoints-5000);
 				if(power == "shield")
 				{
-					PlayerPrefs.SetInt ("remainingShieldPowerUp", shieldPoints + 5);
+					PlayerPrefs.SetInt ("remainingShieldPowerUp", remainingShield + 5);
 				}
 				else if(power == "magnet")
 				{
-					PlayerPrefs.SetInt ("remainingMagnetPowerUp", magnetPoints + 5);
+					PlayerPrefs.SetInt ("remainingMagnetPowerUp", remainingMagnet + 5);
 				}
 				else if(power == "boost")
 				{
-					PlayerPrefs.SetInt ("remainingBoostPowerUp", boostPoints + 5);
+					PlayerPrefs.SetInt ("remainingBoostPowerUp", remainingBoost + 5);
 				}
 			}
 			else
@@ -177,22 +177,22 @@ public class shop : MonoBehaviour {
 			}
 
 		} 
-		else if (points == 2) {
+		else if (tier == 2) {
 
 			if(totalPoints >= 10000)
 			{
 				PlayerPrefs.SetInt("totalPoints", totalPoints-10000);
 				if(power == "shield")
 				{
-					PlayerPrefs.SetInt ("remainingShieldPowerUp", shieldPoints + 10);
+					PlayerPrefs.SetInt ("remainingShieldPowerUp", remainingShield + 10);
 				}
 				else if(power == "magnet")
 				{
-					PlayerPrefs.SetInt ("remainingMagnetPowerUp", magnetPoints + 10);
+					PlayerPrefs.SetInt ("remainingMagnetPowerUp", remainingMagnet + 10);
 				}
 				else if(power == "boost")
 				{
-					PlayerPrefs.SetInt ("remainingBoostPowerUp", boostPoints + 10);
+					PlayerPrefs.SetInt ("remainingBoostPowerUp", remainingBoost + 10);
 				}
 			}
 			else
@@ -202,22 +202,22 @@ public class shop : MonoBehaviour {
 			}
 
 		} 
-		else if (points == 3) {
+		else if (tier == 3) {
 
 			if(totalPoints >= 15000)
 			{
 				PlayerPrefs.SetInt("totalPoints", totalPoints-15000);
 				if(power == "shield")
 				{
-					PlayerPrefs.SetInt ("remainingShieldPowerUp", shieldPoints + 15);
+					PlayerPrefs.SetInt ("remainingShieldPowerUp", remainingShield + 15);
 				}
 				else if(power == "magnet")
 				{
-					PlayerPrefs.SetInt ("remainingMagnetPowerUp", magnetPoints + 15);
+					PlayerPrefs.SetInt ("remainingMagnetPowerUp", remainingMagnet + 15);
 				}
 				else if(power == "boost")
 				{
-					PlayerPrefs.SetInt ("remainingBoostPowerUp", boostPoints + 15);
+					PlayerPrefs.SetInt ("remainingBoostPowerUp", remainingBoost + 15);
 				}
 			}
 			else
@@ -226,22 +226,22 @@ public class shop : MonoBehaviour {
 				StartCoroutine(hideBg());
 			}
 		} 
-		else if (points == 4) {
+		else if (tier == 4) {
 
 			if(totalPoints >= 20000)
 			{
 				PlayerPrefs.SetInt("totalPoints", totalPoints-20000);
 				if(power == "shield")
 				{
-					PlayerPrefs.SetInt ("remainingShieldPowerUp", shieldPoints + 20);
+					PlayerPrefs.SetInt ("remainingShieldPowerUp", remainingShield + 20);
 				}
 				else if(power == "magnet")
 				{
-					PlayerPrefs.SetInt ("remainingMagnetPowerUp", magnetPoints + 20);
+					PlayerPrefs.SetInt ("remainingMagnetPowerUp", remainingMagnet + 20);
 				}
 				else if(power == "boost")
 				{
-					PlayerPrefs.SetInt ("remainingBoostPowerUp", boostPoints + 20);
+					PlayerPrefs.SetInt ("remainingBoostPowerUp", remainingBoost + 20);
 				}
 			}
 			else
