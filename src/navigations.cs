@@ -275,9 +275,8 @@ public class navigations : MonoBehaviour {
 
 				if(hit.transform.name == "bg1")
 				{
-					string curName = hit.transform.parent.name;
 					playClickSound();
-					PlayerPrefs.SetInt("currentLevel", int.Parse(curName.Substring(5)));				
+					PlayerPrefs.SetInt("currentLevel", int.Parse(hit.transform.parent.name.Substring(5)));				
 					SceneManager.LoadScene("Game");
 				}
 			}
@@ -296,8 +295,7 @@ public class navigations : MonoBehaviour {
 	
 		for (int i =0; i < locks.Length; i++) {
 
-			string value = i + 1 + "-LevelCompleted";
-			if(PlayerPrefs.GetString(value) == "true")
+			if(PlayerPrefs.GetString(i + 1 + "-LevelCompleted") == "true")
 			{
 				locks [i].SetActive (false);
 
@@ -307,10 +305,10 @@ public class navigations : MonoBehaviour {
 		}
 
 		for (int i = 0; i < starsParent.Length; i++) {
-			int data = PlayerPrefs.GetInt ("Level-" + (i + 1) + "-Stars");
+			int levelStars = PlayerPrefs.GetInt ("Level-" + (i + 1) + "-Stars");
 			if(PlayerPrefs.GetString(i + 1 + "-LevelCompleted") == "true")
 			{
-				starsParent [i].transform.GetChild (data - 1).gameObject.SetActive (true);
+				starsParent [i].transform.GetChild (levelStars - 1).gameObject.SetActive (true);
 			}
 		}
 
