@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// One test a job of the jobs list, in its order.
+// One test for each thing that the game does.
 public class JobTests : Session
 {
     [Fact]

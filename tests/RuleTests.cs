@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// The rules that the jobs rest on, beyond the paths that the job tests take.
+// The rules that the game rests on, beyond the paths that the job tests take.
 public class RuleTests : Session
 {
     [Fact]
